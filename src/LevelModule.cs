@@ -1,0 +1,21 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds level experience and rank award lists. Nothing shown here fills them; they start empty.
+/// </summary>
+public class LevelModule : GameModule
+{
+    public List<int> levelExperienceList = new List<int>();
+    public List<RankAwardData> rankAwardList = new List<RankAwardData>();
+
+    public override IEnumerator InitEvent()
+    {
+        yield return null;
+    }
+
+    public override void LoadConfig()
+    {
+        
+    }
+}
