@@ -285,3 +285,129 @@ public class VideoAwardData
 		}
 	}
 }
+
+/// <summary>
+/// A reward video.
+/// </summary>
+public class VideoInfoData
+{
+	int id;
+	string title;
+	string url;
+	int duration;
+
+	public int Id
+	{
+		get
+		{
+			return id;
+		}
+
+		set
+		{
+			id = value;
+		}
+	}
+
+	public string Title
+	{
+		get
+		{
+			return title;
+		}
+
+		set
+		{
+			title = value;
+		}
+	}
+
+	public string Url
+	{
+		get
+		{
+			return url;
+		}
+
+		set
+		{
+			url = value;
+		}
+	}
+
+	public int Duration
+	{
+		get
+		{
+			return duration;
+		}
+
+		set
+		{
+			duration = value;
+		}
+	}
+}
+
+/// <summary>
+/// An achievement and the gold and diamond its claim pays.
+/// </summary>
+public class AchievementData
+{
+	int id;
+	string title;
+	int gold;
+	int diamond;
+
+	public int Id
+	{
+		get
+		{
+			return id;
+		}
+
+		set
+		{
+			id = value;
+		}
+	}
+
+	public string Title
+	{
+		get
+		{
+			return title;
+		}
+
+		set
+		{
+			title = value;
+		}
+	}
+
+	public int Gold
+	{
+		get
+		{
+			return gold;
+		}
+
+		set
+		{
+			gold = value;
+		}
+	}
+
+	public int Diamond
+	{
+		get
+		{
+			return diamond;
+		}
+
+		set
+		{
+			diamond = value;
+		}
+	}
+}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZENLELIA;
+using static ZENLELIA;
 
 public class MailContr : MonoBehaviour {
     public GameObject tip;

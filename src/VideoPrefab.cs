@@ -1,5 +1,5 @@
 using UnityEngine;
-using ZENLELIA;
+using static ZENLELIA;
 
 public class VideoPrefab : MonoBehaviour {
     public int videoId;

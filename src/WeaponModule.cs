@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using ZENLELIA;
+using static ZENLELIA;
 using LitJson;
 using Newtonsoft.Json;
 using UnityEngine;
