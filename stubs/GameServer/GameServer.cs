@@ -220,6 +220,13 @@ namespace GameServerStandIn
             owned.Add(id);
         }
 
+        static void Claim(Player p, List<int> claimed, int id, int gold, int diamond)
+        {
+            Own(claimed, id);
+            p.Role.Gold += gold;
+            p.Role.Diamond += diamond;
+        }
+
         /// <summary>A new player gets the seed's start.</summary>
         Player NewPlayer(string openid, string nickname)
         {
@@ -427,9 +434,7 @@ namespace GameServerStandIn
             Player p = Who(c.Str("guid"));
             VideoAwardData award = Data.Config.Videoaward.FirstOrDefault(a => a.Id == c.Int("videoawardid")) ?? throw new Refusal("no such award");
             if (p.Videos.Count < award.Count) throw new Refusal("not enough videos watched");
-            Own(p.VideoAwards, award.Id);
-            p.Role.Gold += award.Gold;
-            p.Role.Diamond += award.Diamond;
+            Claim(p, p.VideoAwards, award.Id, award.Gold, award.Diamond);
             return null;
         }
 
@@ -438,9 +443,7 @@ namespace GameServerStandIn
             Player p = Who(c.Str("guid"));
             AchievementData achievement = Data.Config.Achievement.FirstOrDefault(a => a.Id == c.Int("achievementid")) ?? throw new Refusal("no such achievement");
             if (!p.Achievements.Contains(achievement.Id)) throw new Refusal("not earned");
-            Own(p.AchievementAwards, achievement.Id);
-            p.Role.Gold += achievement.Gold;
-            p.Role.Diamond += achievement.Diamond;
+            Claim(p, p.AchievementAwards, achievement.Id, achievement.Gold, achievement.Diamond);
             return null;
         }
 

@@ -35,8 +35,6 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
         public static void Destroy(Object obj) => Host.destroyQueue.Add(obj);
 
-        public static T Instantiate<T>(T original) where T : Object => Host.Copy(original, null, null, Quaternion.identity);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Copy(original, parent, null, Quaternion.identity);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Host.Copy(original, null, position, rotation);
