@@ -8,14 +8,21 @@ public class LobbyTests : World
 
     static Sprite Icon(PlayerInfoWindow info, int slot) => info.showList[slot].GetChild(1).GetComponent<Image>().sprite;
 
-    /// <summary>Agrees to the seeded player's friend request through the notices tab.</summary>
-    static MailWindow AgreeToAlice()
+    /// <summary>The mail window on its notices tab, clicked as the player would.</summary>
+    static MailWindow OpenNotices()
     {
         MailWindow mail = Open<MailWindow>("Mail");
         var tab = new GameObject("tab").AddComponent<Button>();
         tab.onClick.AddListener(mail.OnNotice);
         Host.Click(tab);
         Host.Frame();
+        return mail;
+    }
+
+    /// <summary>Agrees to the seeded player's friend request through the notices tab.</summary>
+    static MailWindow AgreeToAlice()
+    {
+        MailWindow mail = OpenNotices();
         NoticeContr notice = Row<NoticeContr>(mail.mailPanel, 0);
         Assert.Equal("小明", notice.nameTxt.text);
         Assert.True(notice.agreeBtn.gameObject.activeSelf);
@@ -201,11 +208,7 @@ public class LobbyTests : World
     public void RefusedFriendRequestIsRecorded()
     {
         Enter();
-        MailWindow mail = Open<MailWindow>("Mail");
-        var tab = new GameObject("tab").AddComponent<Button>();
-        tab.onClick.AddListener(mail.OnNotice);
-        Host.Click(tab);
-        Host.Frame();
+        MailWindow mail = OpenNotices();
         Row<NoticeContr>(mail.mailPanel, 0).OnRefuse();
         Assert.Equal("消息通知", mail.title.text);
 

@@ -99,7 +99,7 @@ namespace UnityEngine
         internal GameObject go;
         internal bool awoken, started;
 
-        internal override bool Alive => go != null && !go.destroyed && !destroyed;
+        internal override bool Alive => go != null && !go.destroyed;
 
         public GameObject gameObject => go;
 
