@@ -436,6 +436,7 @@ public class StoreWindow : MonoBehaviour
         {
             if (roleModule.UnlockRoleSkin(curRoleSkin.Id))
             {
+                accountModule.AddGoldAndDiamond(-curRoleSkin.Unlockgold, -curRoleSkin.Unlockdiamond);
                 roleLockBtn.interactable = false;
                 roleLockBtn.transform.GetChild(0).GetComponent<Text>().text = "已解锁";
             }

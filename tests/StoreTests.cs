@@ -31,6 +31,7 @@ public class StoreTests : World
         Assert.Equal("30钻石解锁", store.roleLockTxt.text);
         store.OnUnlockRoleSkin();
         Assert.True(Module<RoleModule>().IsHaveRoleSkin(4));
+        Assert.Equal("20", store.dimaondTxt.text);
         Assert.False(store.roleLockBtn.interactable);
 
         Host.Click(Row<StoreRoleContr>(store.rolePanel, 2).head);
