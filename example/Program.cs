@@ -15,20 +15,7 @@ public static class Program
             menu.mainWindow = Host.Load<MainWindow>();
             menu.gameObject.SetActive(true);
         });
-        var http = Host.Load<HttpTools>(false);
-        http.serverUrl = args[0];
-        http.gameObject.SetActive(true);
-        Host.Load<ShareSDK>();
-        Host.Load<MobSDK>();
-        var window = Host.Load<LoginWindowManager>();
-        foreach (GameObject panel in new[] { window.IDPanel, window.TipPanel, window.LodingPanel, window.explainPanel })
-            panel.SetActive(false);
-        var login = Host.Load<LoginManager>(false);
-        login.loginWindowManager = window;
-        window.loginManager = login;
-        login.gameObject.SetActive(true);
-        Host.Frame();
-
+        var window = LoadLoginScene(args[0]);
         window.loginBtn.onClick.AddListener(window.VisitorLogin);
         Host.Click(window.loginBtn);
         if (window.IDPanel.activeSelf)
@@ -48,5 +35,24 @@ public static class Program
         MainWindow header = MainMenuManager.menu.mainWindow;
         Console.WriteLine("main menu: " + header.nickNameTxt.text + ", gold " + header.goldTxt.text + ", diamond " + header.diamondTxt.text
             + ", level " + header.levelTxt.text + ", experience " + header.experienceTxt.text + ", new mail " + header.mailTip.activeSelf);
+    }
+
+    /// <summary>The login scene's objects as the scene file holds them, started for one frame.</summary>
+    public static LoginWindowManager LoadLoginScene(string serverUrl)
+    {
+        var http = Host.Load<HttpTools>(false);
+        http.serverUrl = serverUrl;
+        http.gameObject.SetActive(true);
+        Host.Load<ShareSDK>();
+        Host.Load<MobSDK>();
+        var window = Host.Load<LoginWindowManager>();
+        foreach (GameObject panel in new[] { window.IDPanel, window.TipPanel, window.LodingPanel, window.explainPanel })
+            panel.SetActive(false);
+        var login = Host.Load<LoginManager>(false);
+        login.loginWindowManager = window;
+        window.loginManager = login;
+        login.gameObject.SetActive(true);
+        Host.Frame();
+        return window;
     }
 }

@@ -68,19 +68,8 @@ public abstract class World : IDisposable
 
     protected void StartLogin()
     {
-        var http = Host.Load<HttpTools>(false);
-        http.serverUrl = "http://127.0.0.1:" + port;
-        http.gameObject.SetActive(true);
-        Sdk = Host.Load<ShareSDK>();
-        Host.Load<MobSDK>();
-        Login = Host.Load<LoginWindowManager>();
-        foreach (GameObject panel in new[] { Login.IDPanel, Login.TipPanel, Login.LodingPanel, Login.explainPanel })
-            panel.SetActive(false);
-        var manager = Host.Load<LoginManager>(false);
-        manager.loginWindowManager = Login;
-        Login.loginManager = manager;
-        manager.gameObject.SetActive(true);
-        Host.Frame();
+        Login = Program.LoadLoginScene("http://127.0.0.1:" + port);
+        Sdk = UnityEngine.Object.FindObjectOfType<ShareSDK>();
     }
 
     /// <summary>A new visitor gives a real name and reaches the main menu.</summary>
