@@ -56,11 +56,11 @@ public class FriendWindow : MonoBehaviour
             GameObject temp = Instantiate(Resources.Load<GameObject>("Prefabs/friendData"), panel);
             temp.GetComponent<FriendDataContr>().InitData(firendList[i], friendModule, true);
 
-            // The integer division makes one entry give height 0 and two or three entries give
-            // 198.8; the panel only grows here and never shrinks.
-            if (size.sizeDelta.y <= Mathf.Floor(y / 2) * 198.8f)
+            // One or two entries give one row, 198.8, and three give two; the panel only grows here
+            // and never shrinks.
+            if (size.sizeDelta.y <= Mathf.Ceil((float)y / 2) * 198.8f)
             {
-                size.sizeDelta = new Vector2(size.sizeDelta.x, Mathf.Floor(y / 2) * 198.8f);
+                size.sizeDelta = new Vector2(size.sizeDelta.x, Mathf.Ceil((float)y / 2) * 198.8f);
             }
         }
     }

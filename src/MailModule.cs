@@ -75,7 +75,7 @@ public class MailModule : GameModule
 
     /// <summary>
     /// The gold and diamond come from the local MailData, not from the server reply. They are added
-    /// only after the server accepts the claim.
+    /// only after the server accepts the claim, which also marks the caller's MailData as claimed.
     /// </summary>
     public bool ReceiveReward(MailData data)
     {
@@ -86,6 +86,7 @@ public class MailModule : GameModule
             return false;
         }
         mailList = GetMailList();
+        data.Receivetimestamp = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         GetModule<AccountModule>().AddGoldAndDiamond(data.Gold,data.Diamond);
         return true;
     }

@@ -61,6 +61,7 @@ public class MailWindow : MonoBehaviour
         // while this window is active.
         mailModule.openMail += OpenDetail;
         ShowMailList();
+        title.text = "系统邮件";
         // Starting position of the tab marker; it matches the mail tab, since ShowMailList runs on
         // enable.
         tip.localPosition = new Vector3(-358.4f, 49.1f, 0);

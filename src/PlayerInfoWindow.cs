@@ -49,6 +49,11 @@ public class PlayerInfoWindow : MonoBehaviour
         achievementModule.refresh += RefreshAchievement;
     }
 
+    void OnDestroy()
+    {
+        achievementModule.refresh -= RefreshAchievement;
+    }
+
     void OnEnable()
     {
         main.SetActive(true);
@@ -121,7 +126,7 @@ public class PlayerInfoWindow : MonoBehaviour
 
     /// <summary>
     /// Fills at most three slots, newest first: with ids [4,7,9,2] the slots show 2, 9, 7. Three or
-    /// fewer fill in list order, and slots beyond the count keep whatever they showed before.
+    /// fewer fill in list order, and slots beyond the count are hidden.
     /// </summary>
     void ShowAchievementList(List<int> list)
     {
@@ -137,11 +142,11 @@ public class PlayerInfoWindow : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < showList.Count; i++)
             {
-                showList[i].GetChild(0).gameObject.SetActive(true);
-                showList[i].GetChild(1).gameObject.SetActive(true);
-                showList[i].GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Achievement/achievement_" + list[i]);
+                showList[i].GetChild(0).gameObject.SetActive(i < list.Count);
+                showList[i].GetChild(1).gameObject.SetActive(i < list.Count);
+                if (i < list.Count) showList[i].GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Achievement/achievement_" + list[i]);
             }
         }
     }
@@ -238,8 +243,8 @@ public class PlayerInfoWindow : MonoBehaviour
             item.GetComponent<AchievementContr>().Init(data.Value, achievementModule);
         }
         RectTransform rect = achievementPanel.GetComponent<RectTransform>();
-        // The integer division happens before Floor, so 7 achievements give 2 rows, 321.8 units.
-        rect.sizeDelta = new Vector2(rect.sizeDelta.x, Mathf.Floor((float)(achievementList.Count / 3)) * 160.9f);
+        // Three achievements per row at 160.9 units each: 7 achievements need 3 rows, 482.7 units.
+        rect.sizeDelta = new Vector2(rect.sizeDelta.x, Mathf.Ceil((float)achievementList.Count / 3) * 160.9f);
     }
 
     public void OnClickPraise()

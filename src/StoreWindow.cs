@@ -69,14 +69,14 @@ public class StoreWindow : MonoBehaviour
         roleModule= ZENLELIA.gameManager.m_gameModuleManager.GetModule<RoleModule>();
         weaponModule = ZENLELIA.gameManager.m_gameModuleManager.GetModule<WeaponModule>();
         accountModule = ZENLELIA.gameManager.m_gameModuleManager.GetModule<AccountModule>();
-        // Removing before adding keeps exactly one subscription if Awake's handler is already
-        // attached.
-        accountModule.UpdateInfoEvent -= UpdateInfo;
-        accountModule.UpdateInfoEvent += UpdateInfo;
     }
 
     private void OnEnable()
     {
+        // Removing before adding keeps exactly one subscription if the handler is already
+        // attached.
+        accountModule.UpdateInfoEvent -= UpdateInfo;
+        accountModule.UpdateInfoEvent += UpdateInfo;
         // Refreshes ownership before the lists are built, so lock states on the role cards are
         // current.
         roleModule.GetHaveRole();
@@ -379,6 +379,8 @@ public class StoreWindow : MonoBehaviour
         // Rounds up to the next cell when at least 76, about half of weaponHeight, into the cell;
         // target then centres that cell.
         num = mod >= 76f ? num + 1f : num;
+        // Keeps the snap on a real skin, cells 1 to the skin count, when dragged past either end.
+        num = num < 1 ? 1 : num > curWeaponSkinList.Count ? curWeaponSkinList.Count : num;
         target = num * weaponHeight + 76f;
 
         // Cell 0 is the leading spacer, so cell n maps to skin n - 1.
@@ -414,10 +416,12 @@ public class StoreWindow : MonoBehaviour
     {
         if (weaponModule.UnlockWeaponSkin(curWeaponSkin))
         {
+            // Rebuilding the list resets selection to the first skin, so the unlocked one is put back.
+            WeaponSkinData unlocked = curWeaponSkin;
+            ShowWeaponSkinList();
+            curWeaponSkin = unlocked;
             weaponLockBtn.interactable = false;
             weaponLockBtn.transform.GetChild(0).GetComponent<Text>().text =  "已解锁" ;
-            // Rebuilding the list resets selection to the first skin.
-            ShowWeaponSkinList();
         }
     }
 
@@ -498,7 +502,7 @@ public class StoreWindow : MonoBehaviour
 
     private void OnDisable()
     {
-        // Pairs with the subscription in Awake; the handler is not re-added when re-enabled.
+        // Pairs with the subscription in OnEnable.
         accountModule.UpdateInfoEvent -= UpdateInfo;
     }
 

@@ -26,8 +26,7 @@ public class VideoConfirmWindow : MonoBehaviour
     {
         video.gameObject.SetActive(true);
         videoPlayer.url = videoData.Url;
-        // Playback starts at the Duration value, not at zero.
-        videoPlayer.time = videoData.Duration;
+        videoPlayer.time = 0;
         videoPlayer.Play();
     }
 

@@ -15,6 +15,11 @@ public class VideoPrefab : MonoBehaviour {
         videoModule.videoWatchEvent += WatchComplete;
 	}
 
+    void OnDestroy()
+    {
+        videoModule.videoWatchEvent -= WatchComplete;
+    }
+
     public void Pickup(GameObject character)
     {
         videoModule.SetCurrentVideo(videoId);

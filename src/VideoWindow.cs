@@ -124,7 +124,7 @@ public class VideoWindow : MonoBehaviour
         // Thumbnail sprite is chosen by list position, not by video id.
         videoImg.sprite = Resources.Load<Sprite>("UI/Video/video_" + num);
 
-        if (videoModule.VideoIsLock(num))
+        if (videoModule.VideoIsLock(currentVideo.Id))
         {
             tipTxt.text = currentVideo.Title + "未解锁";
             videoBtn.interactable = false;

@@ -105,7 +105,7 @@ public class WareHouseWindow : MonoBehaviour {
             var gobj1 = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/role"), rolePanel);
             gobj1.GetComponent<RoleContr>().HideChild();
             // Adds room for the trailing blank card. With 3 roles that is 1136 + 284 = 1420.
-            roleSize.sizeDelta = new Vector2(roleSize.sizeDelta.x + WIDTH, roleSize.sizeDelta.y);
+            if (roleSize.sizeDelta.x < index * WIDTH) roleSize.sizeDelta = new Vector2(roleSize.sizeDelta.x + WIDTH, roleSize.sizeDelta.y);
         }
         ShowSkinList();
     }
@@ -153,9 +153,9 @@ public class WareHouseWindow : MonoBehaviour {
         curRole = roleList[roleFlag];
         roleNameTxt.text = curRole.Name;
         needRoleMove = true;
-        // The new target is relative to the current position, so a press during an ongoing move is
-        // counted from where the strip is now, not where it was heading.
-        target = rolePanel.localPosition.x + WIDTH;
+        // The target is the selected role's slot, so a press during an ongoing move still ends on
+        // a card.
+        target = -421.6f - roleFlag * WIDTH;
         ShowSkinList();
     }
 
@@ -167,7 +167,7 @@ public class WareHouseWindow : MonoBehaviour {
         curRole = roleList[roleFlag];
         roleNameTxt.text = curRole.Name;
         needRoleMove = true;
-        target = rolePanel.localPosition.x - WIDTH;
+        target = -421.6f - roleFlag * WIDTH;
         ShowSkinList();
     }
 
@@ -289,6 +289,8 @@ public class WareHouseWindow : MonoBehaviour {
         y = y > weaponList.Count + 2 ? weaponList.Count + 2 : y;
         y = y < 0 ? 0 : weaponList.Count + 2;
         index = y >= 75.5f ? index + 1 : index;
+        // Keeps the snap on a real skin, slots 1 to the skin count, when dragged past either end.
+        index = index < 1 ? 1 : index > curWeaponSkinList.Count ? curWeaponSkinList.Count : index;
         // Snaps to the slot centre. For example, index 2 gives 2 * 151.6 + 75.5 = 378.7.
         target = index * HEIGHT + 75.5f;
         curWeaponSkin = curWeaponSkinList[(int)index - 1];

@@ -101,12 +101,8 @@ public class WeaponModule : GameModule
             return false;
         }
         GetModule<AccountModule>().SetWeapon(weaponId,skinId);
-        // Only weapons already in the map are updated. A weapon missing from GetWeaponSkinList's
-        // result stays missing, so IsSetWeapon stays false for it.
-        if (WeaponDefaultSkin.ContainsKey(weaponId))
-        {
-            WeaponDefaultSkin[weaponId] = skinId;
-        }
+        // A weapon missing from GetWeaponSkinList's result is added with its first equipped skin.
+        WeaponDefaultSkin[weaponId] = skinId;
         return true;
     }
 

@@ -62,6 +62,12 @@ public class LobbyTests : World
         info.nameTxt.onEndEdit.Invoke(info.nameTxt.text);
         Assert.Equal("新名字", info.nameTxt.text);
         Assert.Equal("新名字", Player.Nickname);
+
+        Server.Stop();
+        info.nameTxt.text = "别名";
+        info.nameTxt.onEndEdit.Invoke(info.nameTxt.text);
+        Assert.Equal("新名字", info.nameTxt.text);
+        Assert.False(Module<AccountModule>().ChangeHead(3));
     }
 
     [Fact]
@@ -90,6 +96,7 @@ public class LobbyTests : World
         PlayerInfoWindow info = Open<PlayerInfoWindow>("PlayerInfo");
         info.OpenAchievementPanel();
         Assert.Equal(4, info.achievementPanel.childCount);
+        Assert.Equal(2 * 160.9f, info.achievementPanel.GetComponent<RectTransform>().sizeDelta.y, 3);
         AchievementContr first = Row<AchievementContr>(info.achievementPanel, 0), third = Row<AchievementContr>(info.achievementPanel, 2);
         Assert.Null(first.img.material);
         Assert.True(first.btn.activeSelf);
@@ -107,6 +114,10 @@ public class LobbyTests : World
         Assert.False(Module<AchievementModule>().GetAward(1));
         Assert.False(Module<AchievementModule>().GetAward(3));
         Assert.Equal(1130, Player.Gold);
+
+        Object.Destroy(info.gameObject);
+        Host.Frame();
+        Assert.Null(Module<AchievementModule>().refresh);
     }
 
     [Fact]
@@ -172,6 +183,8 @@ public class LobbyTests : World
         info.Close();
         Assert.True(friends.gameObject.activeSelf);
         Assert.Equal("mine", Module<AccountModule>().infoType);
+        Menu.OpenPanelByName("PlayerInfo");
+        Assert.False(info.showList[2].GetChild(1).gameObject.activeSelf);
 
         Module<FriendModule>().SeeFriend(Alice);
         Assert.False(info.praiseBtn.interactable);
@@ -199,6 +212,9 @@ public class LobbyTests : World
         mail.OnReceive();
         Assert.False(mail.receiveBtn.interactable);
         Assert.Equal("已领取", mail.receiveBtn.transform.GetChild(0).GetComponent<Text>().text);
+        mail.OnCloseDetail();
+        welcome.OpenDetail();
+        Assert.False(mail.receiveBtn.interactable);
         Assert.Equal(1100, Player.Gold);
         Assert.False(Module<MailModule>().ReceiveReward(Module<MailModule>().GetMailList()[0]));
         Assert.Equal(1100, Player.Gold);

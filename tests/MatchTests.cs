@@ -84,7 +84,7 @@ public class MatchTests : World
         var hud = Host.Load<HudManager>(false);
         var confirm = Host.Load<VideoConfirmWindow>(false);
         VideoPlayer player = confirm.video.gameObject.AddComponent<VideoPlayer>();
-        player.length = 3.5;
+        player.length = 3;
         confirm.name = "VideoConfirmPanel";
         confirm.transform.SetParent(hud.transform);
         hud.gameObject.SetActive(true);
@@ -105,6 +105,8 @@ public class MatchTests : World
         Assert.True(confirm.gameObject.activeSelf);
         confirm.OnWatchVideo();
         Assert.Equal("Video/video_1.mp4", player.url);
+        Host.Frame();
+        Assert.Empty(Module<VideoModule>().alreadyVedioList);
         Assert.True(Host.RunUntil(() => !player.isPlaying));
         Assert.Contains(1, Module<VideoModule>().alreadyVedioList);
         Light dropped = Object.FindObjectOfType<Light>();

@@ -11,6 +11,8 @@ public class StoreTests : World
     {
         Enter();
         StoreWindow store = Open<StoreWindow>("Store");
+        Menu.OpenPanelByName("Home");
+        Open<StoreWindow>("Store");
         Host.Frame();
         Assert.Equal(3, store.rolePanel.childCount);
         Assert.False(Row<StoreRoleContr>(store.rolePanel, 0).lockImg.activeSelf);
@@ -43,6 +45,7 @@ public class StoreTests : World
     [Fact]
     public void StoreWeaponSkinsAreBrowsedAndUnlocked()
     {
+        Server.Data.Config.Weaponinfo[0].Weaponskinlist[0].Unlockstatus = 0;
         Enter();
         StoreWindow store = Open<StoreWindow>("Store");
         store.OnWeapon();
@@ -51,7 +54,7 @@ public class StoreTests : World
         Assert.Equal(0.6f, store.damageTxt.value, 4);
         Assert.Equal("30", store.clipsizeTxt.text);
         Assert.Equal(5, store.weaponSkinPanel.childCount);
-        Assert.Equal("已解锁", Label(store.weaponLockBtn));
+        Assert.Equal("解锁", Label(store.weaponLockBtn));
 
         store.OnPointerDown();
         store.weaponSkinPanel.localPosition = new Vector3(0, 2 * 152.51f + 10, 0);
@@ -61,7 +64,11 @@ public class StoreTests : World
         store.OnUnlockWeaponSkin();
         Assert.Equal(700, Player.Gold);
         Assert.False(Module<WeaponModule>().IsSkinLock(2));
+        Assert.False(store.weaponLockBtn.interactable);
         Assert.True(Host.RunUntil(() => Mathf.Abs(store.weaponSkinPanel.localPosition.y - (2 * 152.51f + 76)) < 0.01f));
+        store.weaponSkinPanel.localPosition = new Vector3(0, 6 * 152.51f, 0);
+        store.OnPointerUp();
+        Assert.Equal("200钻石解锁", store.weaponLockTxt.text);
 
         store.OnNextWeapon();
         Assert.Equal("狙击枪", store.nameTxt.text);
@@ -100,11 +107,15 @@ public class StoreTests : World
 
         house.OnLast();
         Assert.Equal("新兵", house.roleNameTxt.text);
+        Host.Frame();
+        house.OnNext();
+        Assert.True(Host.RunUntil(() => house.rolePanel.localPosition.x == -421.6f - 284));
     }
 
     [Fact]
     public void WarehouseEquipsAWeaponSkin()
     {
+        Server.Data.Config.Weaponinfo[1].Weaponskinlist[0].Unlockstatus = 0;
         Enter();
         WeaponModule weapons = Module<WeaponModule>();
         Assert.True(weapons.UnlockWeaponSkin(weapons.weaponList[0].Weaponskinlist[1]));
@@ -131,18 +142,28 @@ public class StoreTests : World
         house.OnDrag();
         Vector3 up = house.gunPos.GetChild(0).rotation * new Vector3(0, 1, 0);
         Assert.Equal((float)System.Math.Sin(System.Math.PI / 18), up.z, 4);
+
+        house.weaponPanel.localPosition = Vector3.zero;
+        house.OnPointerUp();
+        Host.Frame();
+        Assert.Equal("Material/Weapon/mat_1", house.gunPos.GetChild(0).GetChild(0).GetComponent<Renderer>().material.mainTexture.name);
+        Assert.True(weapons.UnlockWeaponSkin(weapons.weaponList[1].Weaponskinlist[0]));
+        house.OnNextWeapon();
+        house.OnSetWeapon();
+        Assert.Equal(4, weapons.GetSkinById(2));
     }
 
     [Fact]
     public void VideosUnlockPlayPauseAndSeek()
     {
+        Server.Data.Config.Videoinfo[0].Id = 7;
         Enter();
         VideoWindow gallery = Open<VideoWindow>("Video");
         Assert.Equal("1/3", gallery.countTxt.text);
         Assert.Equal("新手教学未解锁", gallery.tipTxt.text);
         Assert.False(gallery.videoBtn.interactable);
 
-        Module<VideoModule>().SetCurrentVideo(0);
+        Module<VideoModule>().SetCurrentVideo(7);
         Module<VideoModule>().WatchComplete();
         Menu.OpenPanelByName("Home");
         Open<VideoWindow>("Video");

@@ -31,9 +31,9 @@ namespace StylizedWaterShader
 
         private void OnDisable()
         {
-            if (dirLight)
+            if (dirLight && cmd != null)
             {
-                dirLight.RemoveAllCommandBuffers();
+                dirLight.RemoveCommandBuffer(LightEvent.AfterScreenspaceMask, cmd);
             }
         }
     }

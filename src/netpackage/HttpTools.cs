@@ -31,7 +31,7 @@ namespace netpackage
                 return this.OnHttpWebRequestHelper(szUrl, HttpTools.emHttpMethod.POST, szPostBody);
             }
             catch(Exception ex) {
-                return ex.Message;
+                return Newtonsoft.Json.JsonConvert.SerializeObject(new BaseMsg { Code = -1, Description = ex.Message });
             }
         }
 
@@ -44,7 +44,7 @@ namespace netpackage
                 return this.OnHttpWebRequestHelper(szUrl, HttpTools.emHttpMethod.GET, "");
             }
             catch(Exception ex) {
-                return ex.Message;
+                return Newtonsoft.Json.JsonConvert.SerializeObject(new BaseMsg { Code = -1, Description = ex.Message });
             }
         }
         private static bool CheckValidationResult(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)

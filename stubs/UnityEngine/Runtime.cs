@@ -167,7 +167,10 @@ namespace UnityEngine
             buffers[evt].Add(buffer);
         }
 
-        public void RemoveAllCommandBuffers() => buffers.Clear();
+        public void RemoveCommandBuffer(LightEvent evt, CommandBuffer buffer)
+        {
+            if (buffers.ContainsKey(evt)) buffers[evt].Remove(buffer);
+        }
     }
 
     public struct WheelHit
