@@ -38,6 +38,7 @@ public class WareHouseWindow : MonoBehaviour {
     private const float SMOOTH_TIME = 0.2f;
     private const float WIDTH = 284.0f;
     private const float HEIGHT = 151.6f;
+    private const float FIRST_ROLE_X = -421.6f;
     private RoleData curRole;
 
     // Use this for initialization
@@ -74,7 +75,7 @@ public class WareHouseWindow : MonoBehaviour {
     void ShowRoleList() {
         // Strip position that puts the first real role in the centre. OnLast and OnNext then shift
         // from here by WIDTH per role.
-        target = -421.6f;
+        target = FIRST_ROLE_X;
         needRoleMove = true;
         roleFlag = 0;
         curRole = roleList[roleFlag];
@@ -155,7 +156,7 @@ public class WareHouseWindow : MonoBehaviour {
         needRoleMove = true;
         // The target is the selected role's slot, so a press during an ongoing move still ends on
         // a card.
-        target = -421.6f - roleFlag * WIDTH;
+        target = FIRST_ROLE_X - roleFlag * WIDTH;
         ShowSkinList();
     }
 
@@ -167,7 +168,7 @@ public class WareHouseWindow : MonoBehaviour {
         curRole = roleList[roleFlag];
         roleNameTxt.text = curRole.Name;
         needRoleMove = true;
-        target = -421.6f - roleFlag * WIDTH;
+        target = FIRST_ROLE_X - roleFlag * WIDTH;
         ShowSkinList();
     }
 
