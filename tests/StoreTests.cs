@@ -65,6 +65,7 @@ public class StoreTests : World
         Assert.Equal(700, Player.Gold);
         Assert.False(Module<WeaponModule>().IsSkinLock(2));
         Assert.False(store.weaponLockBtn.interactable);
+        Assert.Equal("已解锁", Label(store.weaponLockBtn));
         Assert.True(Host.RunUntil(() => Mathf.Abs(store.weaponSkinPanel.localPosition.y - (2 * 152.51f + 76)) < 0.01f));
         store.weaponSkinPanel.localPosition = new Vector3(0, 6 * 152.51f, 0);
         store.OnPointerUp();
