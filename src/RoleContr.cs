@@ -7,7 +7,7 @@ public class RoleContr : MonoBehaviour {
     public Image image;
 
     float scale;
-    const float POSITIONY = 750;
+    const float POSITIONX = 750;
 
     public RoleData role;
 
@@ -21,7 +21,7 @@ public class RoleContr : MonoBehaviour {
     {
         // Scale peaks at 1 when x is 750 and drops linearly to 0 at 0 and 1500; e.g. x 375 gives
         // 0.5, and past 1500 it goes negative, which mirrors the child.
-        scale = transform.position.x < POSITIONY ? transform.position.x / POSITIONY : (POSITIONY * 2 - transform.position.x) / POSITIONY;
+        scale = transform.position.x < POSITIONX ? transform.position.x / POSITIONX : (POSITIONX * 2 - transform.position.x) / POSITIONX;
         child.localScale = new Vector3(scale, scale, scale);
     }
 
