@@ -80,11 +80,11 @@ public class MainWindow : MonoBehaviour
         // The shown level adds initLevel as an offset to the stored level; the experience table is
         // still indexed by the raw stored level.
         levelTxt.text = (role.Level+accountModule.initLevel) + "";
-        int lTemp = ZENLELIA.gameManager.m_gameModuleManager.GetModule<LevelModule>().levelExperienceList[role.Level];
-        experienceTxt.text = role.Experience + "/" + lTemp;
+        int levelExperience = ZENLELIA.gameManager.m_gameModuleManager.GetModule<LevelModule>().levelExperienceList[role.Level];
+        experienceTxt.text = role.Experience + "/" + levelExperience;
         // The float casts avoid integer division; 150 experience out of 600 fills a quarter of the
         // bar.
-        levelSlider.fillAmount = (float)role.Experience / (float)lTemp;
+        levelSlider.fillAmount = (float)role.Experience / (float)levelExperience;
     }
 
     /// <summary>

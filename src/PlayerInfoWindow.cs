@@ -85,9 +85,9 @@ public class PlayerInfoWindow : MonoBehaviour
             headBtn.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Head/head_" + accountModule.GetPlayerData().Faceid);
             // Experience needed for the current raw level; a zero entry would give an infinite or
             // NaN fill amount.
-            int level = ZENLELIA.gameManager.m_gameModuleManager.GetModule<LevelModule>().levelExperienceList[data.Level];
-            experienceTxt.text = data.Experience + "/" + level;
-            levelSlider.fillAmount = (float)(data.Experience) / level;
+            int levelExperience = ZENLELIA.gameManager.m_gameModuleManager.GetModule<LevelModule>().levelExperienceList[data.Level];
+            experienceTxt.text = data.Experience + "/" + levelExperience;
+            levelSlider.fillAmount = (float)(data.Experience) / levelExperience;
             headBtn.interactable = achievementBtn.interactable = true;
             praiseBtn.interactable = false;
         }
@@ -104,9 +104,9 @@ public class PlayerInfoWindow : MonoBehaviour
             tenTxt.text = "前十名率：" + friendInfo.Wincount + "";
             praiseTxt.text = "" + friendInfo.Praisecount;
             headBtn.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Head/head_" + friendInfo.Faceid);
-            int level = ZENLELIA.gameManager.m_gameModuleManager.GetModule<LevelModule>().levelExperienceList[friendInfo.Level];
-            experienceTxt.text = friendInfo.Experience + "/" + level;
-            levelSlider.fillAmount = (float)(friendInfo.Experience) / level;
+            int levelExperience = ZENLELIA.gameManager.m_gameModuleManager.GetModule<LevelModule>().levelExperienceList[friendInfo.Level];
+            experienceTxt.text = friendInfo.Experience + "/" + levelExperience;
+            levelSlider.fillAmount = (float)(friendInfo.Experience) / levelExperience;
             // A friend's profile cannot change avatar or open achievements, and can be liked only
             // if Ispraised is not 1.
             headBtn.interactable = achievementBtn.interactable = false;

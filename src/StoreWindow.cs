@@ -327,8 +327,8 @@ public class StoreWindow : MonoBehaviour
 
         num++;
         // Blank leading cell lets the first real skin sit in the centre slot.
-        GameObject wsObj_1 = Instantiate(Resources.Load<GameObject>("Prefabs/storeWeapon"), weaponSkinPanel);
-        wsObj_1.GetComponent<StoreWeaponContr>().Hide();
+        GameObject leadingBlank = Instantiate(Resources.Load<GameObject>("Prefabs/storeWeapon"), weaponSkinPanel);
+        leadingBlank.GetComponent<StoreWeaponContr>().Hide();
 
         curWeaponSkinList.Clear();
         if (curWeapon.Weaponskinlist != null)
@@ -345,8 +345,8 @@ public class StoreWindow : MonoBehaviour
             }
         }
         num++;
-        GameObject wsObj1 = Instantiate(Resources.Load<GameObject>("Prefabs/storeWeapon"), weaponSkinPanel);
-        wsObj1.GetComponent<StoreWeaponContr>().Hide();
+        GameObject trailingBlank = Instantiate(Resources.Load<GameObject>("Prefabs/storeWeapon"), weaponSkinPanel);
+        trailingBlank.GetComponent<StoreWeaponContr>().Hide();
 
         // Height grows only: 5 cells need 5 * 152.51 = 762.55.
         if (weaponSize.sizeDelta.y <= num * weaponHeight)

@@ -90,8 +90,8 @@ public class WareHouseWindow : MonoBehaviour {
         int index = 0;
         if (null != roleList) {
             index++;
-            var gobj = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/role"), rolePanel);
-            gobj.GetComponent<RoleContr>().HideChild();
+            var leadingBlank = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/role"), rolePanel);
+            leadingBlank.GetComponent<RoleContr>().HideChild();
             for (int i = 0; i < roleList.Count; i++) {
                 index++;
                 var go = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/role"), rolePanel);
@@ -103,8 +103,8 @@ public class WareHouseWindow : MonoBehaviour {
                 roleContrList.Add(go.GetComponent<RoleContr>());
             }
             index++;
-            var gobj1 = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/role"), rolePanel);
-            gobj1.GetComponent<RoleContr>().HideChild();
+            var trailingBlank = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/role"), rolePanel);
+            trailingBlank.GetComponent<RoleContr>().HideChild();
             // Adds room for the trailing blank card. With 3 roles that is 1136 + 284 = 1420.
             if (roleSize.sizeDelta.x < index * WIDTH) roleSize.sizeDelta = new Vector2(roleSize.sizeDelta.x + WIDTH, roleSize.sizeDelta.y);
         }
@@ -177,9 +177,9 @@ public class WareHouseWindow : MonoBehaviour {
     /// </summary>
     public void OnChangeRole() {
         if (roleModule.ChangeRole(curRole.Id, skinId)) {
-            var ccc = (CharacterCreatorCanvas)FindObjectOfType(typeof(CharacterCreatorCanvas));
-            if (ccc)
-                ccc.ChangeCharacter(curRole.Id);
+            var canvas = (CharacterCreatorCanvas)FindObjectOfType(typeof(CharacterCreatorCanvas));
+            if (canvas)
+                canvas.ChangeCharacter(curRole.Id);
 
             setRoleBtn.interactable = false;
             setRoleBtn.transform.GetChild(0).GetComponent<Text>().text = "已展示";
@@ -229,8 +229,8 @@ public class WareHouseWindow : MonoBehaviour {
         if (null != weaponList)
         {
             index++;
-            var gobj = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/weapon"), weaponPanel);
-            gobj.GetComponent<WeaponContr>().HideChild();
+            var leadingBlank = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/weapon"), weaponPanel);
+            leadingBlank.GetComponent<WeaponContr>().HideChild();
             curWeaponSkinList = weaponModule.GetHaveWeaponSkin(weaponList[weaponFlag]);
             for (int i = 0; i < curWeaponSkinList.Count; i++)
             {
@@ -240,8 +240,8 @@ public class WareHouseWindow : MonoBehaviour {
                 roleContrList.Add(go.GetComponent<RoleContr>());
             }
             index++;
-            var gobj1 = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/weapon"), weaponPanel);
-            gobj1.GetComponent<WeaponContr>().HideChild();
+            var trailingBlank = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/weapon"), weaponPanel);
+            trailingBlank.GetComponent<WeaponContr>().HideChild();
             // Height only grows. For example, 2 skins give index 4, so the height is 4 * 151.6 =
             // 606.4.
             if (weaponSize.sizeDelta.y <= index * HEIGHT) weaponSize.sizeDelta = new Vector2(weaponSize.sizeDelta.x, index * HEIGHT);
