@@ -49,8 +49,7 @@ public class AccountModule : GameModule
         ConfigMsg data = JsonConvert.DeserializeObject<ConfigMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return;
         }
         version = data.Data.Version;

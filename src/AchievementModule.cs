@@ -41,8 +41,7 @@ public class AchievementModule : GameModule
         HaveAchievementMsg data = JsonConvert.DeserializeObject<HaveAchievementMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         return data.Data;

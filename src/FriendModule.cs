@@ -33,8 +33,7 @@ public class FriendModule : GameModule
         // null.
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         friendList = data.Data;
@@ -42,7 +41,7 @@ public class FriendModule : GameModule
     }
 
     /// <summary>
-    /// The trailing "1" is sent as a fixed extra path argument. The parsed Description is never
+    /// The trailing "1" is sent as a fixed extra path argument. The server's Description is never
     /// reported; callers only get false.
     /// </summary>
     public bool  PraiseFriend(int id)
@@ -51,7 +50,6 @@ public class FriendModule : GameModule
         LitJson.JsonData data = LitJson.JsonMapper.ToObject(msg);
         if (!(int.Parse(data["Code"].ToString()) == 0))
         {
-            string description = data["Description"].ToString();
             return false;
         }
         return true;
@@ -76,8 +74,7 @@ public class FriendModule : GameModule
         FirendInfoMsg data = JsonConvert.DeserializeObject<FirendInfoMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
       
@@ -89,8 +86,7 @@ public class FriendModule : GameModule
         ApplyListMsg data = JsonConvert.DeserializeObject<ApplyListMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         // Caches the requests but returns data.Data directly; both refer to the same list
@@ -118,8 +114,7 @@ public class FriendModule : GameModule
         StrangerMsg data = JsonConvert.DeserializeObject<StrangerMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         return data.Data;

@@ -28,8 +28,7 @@ public class MailModule : GameModule
         MailMsg data = JsonConvert.DeserializeObject<MailMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         mailList = data.Data;

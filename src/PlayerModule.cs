@@ -38,9 +38,6 @@ public class PlayerModule : GameModule
         //0标识发送成功
         if (int.Parse(jsonData["Code"].ToString()) != 0)
         {
-
-            //失败的原因
-            string description = jsonData["Description"].ToString();
             return false;
         }
         // The round id is kept for EndGame. If StartGame fails, gameId keeps the previous round's
@@ -69,8 +66,7 @@ public class PlayerModule : GameModule
         GameMsg gameMsg = JsonConvert.DeserializeObject<GameMsg>(netpackage.HttpTools.instance.OnHttpWebPostRequest(netpackage.GlobalParamer.ENDGAME,data));
         if (gameMsg.Code != 0)
         {
-            string description = gameMsg.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + gameMsg.Description);
             return true;
         }
         GetModule<AccountModule>().ChangeGameInfo(gameMsg.Data);

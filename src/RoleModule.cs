@@ -29,8 +29,7 @@ public class RoleModule : GameModule
         HaveRoleMsg data = JsonConvert.DeserializeObject<HaveRoleMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
 
@@ -47,8 +46,7 @@ public class RoleModule : GameModule
         HaveRoleSkinMsg data = JsonConvert.DeserializeObject<HaveRoleSkinMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         if (id==0)
@@ -133,7 +131,6 @@ public class RoleModule : GameModule
         LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(msg);
         if (int.Parse(jsonData["Code"].ToString()) != 0)
         {
-            string description = jsonData["Description"].ToString();
             return false;
         }
         // Updates local state after the server accepts. The role's first entry in Roleskinlist is
@@ -153,7 +150,6 @@ public class RoleModule : GameModule
         LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(msg);
         if (int.Parse(jsonData["Code"].ToString()) != 0)
         {
-            string description = jsonData["Description"].ToString();
             return false;
         }
         haveRoleSkin.Add(id);

@@ -32,8 +32,7 @@ public class VideoModule : GameModule
         VideoAlreadyMsg data = JsonConvert.DeserializeObject<VideoAlreadyMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return;
         }
         // alreadyVedioList holds watched video ids; VideoIsLock and RewardIsLock both read it.
@@ -80,8 +79,7 @@ public class VideoModule : GameModule
         VideoAwardReceivedMsg data = JsonConvert.DeserializeObject<VideoAwardReceivedMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         rewardReceivedList = data.Data;

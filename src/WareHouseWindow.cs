@@ -366,7 +366,7 @@ public class WareHouseWindow : MonoBehaviour {
         // scaled by 10 and applied in world space, so rotation stays screen-aligned whatever the
         // model's current orientation.
         axisX = -Input.GetAxis("Mouse X");
-        axisY = (float)Input.GetAxis("Mouse Y");
+        axisY = Input.GetAxis("Mouse Y");
         gunPrefab.transform.Rotate(new Vector3(axisY, axisX, 0) * 10, Space.World);
     }
 }

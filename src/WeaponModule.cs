@@ -51,8 +51,7 @@ public class WeaponModule : GameModule
         HaveWeaponSkinMsg data = JsonConvert.DeserializeObject<HaveWeaponSkinMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return null;
         }
         List<WeaponSkinData> list = new List<WeaponSkinData>();
@@ -77,8 +76,7 @@ public class WeaponModule : GameModule
         HaveWeaponSkinMsg data = JsonConvert.DeserializeObject<HaveWeaponSkinMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return;
         }
         haveSkin = data.Data;
@@ -113,8 +111,7 @@ public class WeaponModule : GameModule
         WeaponDefaultSkinMsg data = JsonConvert.DeserializeObject<WeaponDefaultSkinMsg>(msg);
         if (data.Code != 0)
         {
-            string description = data.Description;
-            Debug.Log("数据有误:" + description);
+            Debug.Log("数据有误:" + data.Description);
             return;
         }
         // Dictionary.Add throws on a repeated weapon id, including when this is called a second
@@ -162,7 +159,6 @@ public class WeaponModule : GameModule
         LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(msg);
         if (int.Parse(jsonData["Code"].ToString()) != 0)
         {
-            string description = jsonData["Description"].ToString();
             return false;
         }
         else

@@ -39,7 +39,7 @@ public class WheelAlignment : MonoBehaviour
         // spawns one per frame.
         if (Mathf.Abs(CorrespondingGroundHit.sidewaysSlip) > 10.0f && SlipPrefab)
         {
-            GameObject Slip = (GameObject)Instantiate(SlipPrefab, CorrespondingGroundHit.point, Quaternion.identity);
+            Instantiate(SlipPrefab, CorrespondingGroundHit.point, Quaternion.identity);
         }
     }
 }
