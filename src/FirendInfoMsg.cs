@@ -26,8 +26,8 @@ public class FriendInfo
     int gamecount;
     int praisecount;
     /// <summary>
-    /// Kept as an int, not a bool, because the server sends it that way; the shown code never reads
-    /// it.
+    /// Kept as an int, not a bool, because the server sends it that way; 1 means the viewer has already
+    /// praised this player.
     /// </summary>
     int ispraised;
     /// <summary>

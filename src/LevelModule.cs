@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds level experience and rank award lists. Nothing shown here fills them; they start empty.
+/// Holds level experience and rank award lists; AccountModule fills them from the game's config.
 /// </summary>
 public class LevelModule : GameModule
 {

@@ -11,8 +11,8 @@ public class RoleData
     int id;
     string name;
     /// <summary>
-    /// Kept as a raw int from the server; the shown code never reads it, so its meaning is set
-    /// elsewhere.
+    /// Kept as a raw int from the server; nonzero means the role is unlocked from the start, which the
+    /// store shows as "默认解锁".
     /// </summary>
     int unlockStatus;
     int unlockLevel;
