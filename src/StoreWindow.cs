@@ -51,7 +51,7 @@ public class StoreWindow : MonoBehaviour
 
     const float roleHeight = 121.2f;
     const float weaponHeight = 152.51f;
-    int weaponIndx;
+    int weaponIndex;
     WeaponData curWeapon;
 
     bool needMove= false;
@@ -296,8 +296,8 @@ public class StoreWindow : MonoBehaviour
 
     private void ShowWeapon(int id)
     {
-        // Reads weaponIndx; the id argument is not used.
-        curWeapon = weaponList[weaponIndx];
+        // Reads weaponIndex; the id argument is not used.
+        curWeapon = weaponList[weaponIndex];
 
         weaponImg.sprite = Resources.Load<Sprite>("UI/Weapon/weapon_"+curWeapon.Id);
         // Stats on a 0–10 scale map to slider values 0–1, e.g. damage 7 gives 0.7.
@@ -464,26 +464,26 @@ public class StoreWindow : MonoBehaviour
         role.SetActive(false);
         weapon.SetActive(true);
         // Opening the weapon tab always starts from the first weapon.
-        weaponIndx = 0;
-        ShowWeapon(weaponIndx);
+        weaponIndex = 0;
+        ShowWeapon(weaponIndex);
     }
 
     public void OnLastWeapon()
     {
-        if(weaponIndx > 0)
+        if(weaponIndex > 0)
         {
-            weaponIndx--;
+            weaponIndex--;
         }
-        ShowWeapon(weaponIndx);
+        ShowWeapon(weaponIndex);
     }
 
     public void OnNextWeapon()
     {
-        if (weaponIndx < weaponList.Count - 1)
+        if (weaponIndex < weaponList.Count - 1)
         {
-            weaponIndx ++;
+            weaponIndex ++;
         }
-        ShowWeapon(weaponIndx);
+        ShowWeapon(weaponIndex);
     }
 
     void ChangeTip(Transform parent)

@@ -25,8 +25,8 @@ public class WareHouseWindow : MonoBehaviour {
     private WeaponModule weaponModule;
     private List<RoleData> roleList;
     private List<WeaponData> weaponList;
-    private int roleFlag;
-    private int weaponFlag;
+    private int roleIndex;
+    private int weaponIndex;
     private bool needRoleMove;
     private float target;
     private float moveSpeed;
@@ -54,7 +54,7 @@ public class WareHouseWindow : MonoBehaviour {
         roleModule.GetHaveRoleSkin(0);
         roleList = roleModule.GetRoleList();
         weaponList = weaponModule.weaponList;
-        curRole = roleList[roleFlag];
+        curRole = roleList[roleIndex];
         roleNameTxt.text = curRole.Name;
         role.SetActive(true);
         weapon.SetActive(false);
@@ -77,8 +77,8 @@ public class WareHouseWindow : MonoBehaviour {
         // from here by WIDTH per role.
         target = FIRST_ROLE_X;
         needRoleMove = true;
-        roleFlag = 0;
-        curRole = roleList[roleFlag];
+        roleIndex = 0;
+        curRole = roleList[roleIndex];
         roleNameTxt.text = curRole.Name;
         titleTxt.text = "角色选择";
         // Destroy is deferred to the end of the frame, so childCount stays fixed and indexing
@@ -136,7 +136,7 @@ public class WareHouseWindow : MonoBehaviour {
         // The id is read from the selected button's parent name, which was set when the list was
         // built.
         skinId = int.Parse(go.transform.parent.name);
-        roleContrList[roleFlag].ChangeSkin(skinId);
+        roleContrList[roleIndex].ChangeSkin(skinId);
         SetRoleBtnState();
     }
 
@@ -147,28 +147,28 @@ public class WareHouseWindow : MonoBehaviour {
     }
 
     public void OnLast() {
-        if (roleFlag == 0) {
+        if (roleIndex == 0) {
             return;
         }
-        roleFlag--;
-        curRole = roleList[roleFlag];
+        roleIndex--;
+        curRole = roleList[roleIndex];
         roleNameTxt.text = curRole.Name;
         needRoleMove = true;
         // The target is the selected role's slot, so a press during an ongoing move still ends on
         // a card.
-        target = FIRST_ROLE_X - roleFlag * WIDTH;
+        target = FIRST_ROLE_X - roleIndex * WIDTH;
         ShowSkinList();
     }
 
     public void OnNext() {
-        if (roleFlag >= roleList.Count - 1) {
+        if (roleIndex >= roleList.Count - 1) {
             return;
         }
-        roleFlag++;
-        curRole = roleList[roleFlag];
+        roleIndex++;
+        curRole = roleList[roleIndex];
         roleNameTxt.text = curRole.Name;
         needRoleMove = true;
-        target = FIRST_ROLE_X - roleFlag * WIDTH;
+        target = FIRST_ROLE_X - roleIndex * WIDTH;
         ShowSkinList();
     }
 
@@ -231,7 +231,7 @@ public class WareHouseWindow : MonoBehaviour {
             index++;
             var leadingBlank = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/weapon"), weaponPanel);
             leadingBlank.GetComponent<WeaponContr>().HideChild();
-            curWeaponSkinList = weaponModule.GetHaveWeaponSkin(weaponList[weaponFlag]);
+            curWeaponSkinList = weaponModule.GetHaveWeaponSkin(weaponList[weaponIndex]);
             for (int i = 0; i < curWeaponSkinList.Count; i++)
             {
                 index++;
@@ -248,7 +248,7 @@ public class WareHouseWindow : MonoBehaviour {
             // Requires at least one owned skin for this weapon. The first skin is shown by
             // default.
             curWeaponSkin = curWeaponSkinList[0];
-            weaponNameTxt.text = weaponList[weaponFlag].Name;
+            weaponNameTxt.text = weaponList[weaponIndex].Name;
             // Clears the previous model before spawning the new one, so only one gun sits under
             // gunPos.
             foreach (Transform child in gunPos)
@@ -260,19 +260,19 @@ public class WareHouseWindow : MonoBehaviour {
     }
 
     public void OnLastWeapon() {
-        if (weaponFlag == 0) {
+        if (weaponIndex == 0) {
             return;
         }
-        weaponFlag--;
+        weaponIndex--;
         Debug.Log("last");
         ShowWeaponList();
     }
 
     public void OnNextWeapon() {
-        if (weaponFlag >= weaponList.Count - 1) {
+        if (weaponIndex >= weaponList.Count - 1) {
             return;
         }
-        weaponFlag++;
+        weaponIndex++;
         Debug.Log("next");
         ShowWeaponList();
     }
@@ -331,7 +331,7 @@ public class WareHouseWindow : MonoBehaviour {
 
     public void OnSetWeapon() {
         // The button is disabled only when the module confirms the change.
-        if (weaponModule.SetWeapon(weaponList[weaponFlag].Id, curWeaponSkin.Id)) {
+        if (weaponModule.SetWeapon(weaponList[weaponIndex].Id, curWeaponSkin.Id)) {
             setWeaponBtn.interactable = false;
             setWeaponBtn.transform.GetChild(0).GetComponent<Text>().text = "已装备";
         }
@@ -351,7 +351,7 @@ public class WareHouseWindow : MonoBehaviour {
 
     public void OnOpenWeapon() {
         // Opening the weapon tab always starts from the first weapon.
-        weaponFlag = 0;
+        weaponIndex = 0;
         tip.localPosition = new Vector3(-328f, -25f, 0f);
         role.SetActive(false);
         weapon.SetActive(true);
